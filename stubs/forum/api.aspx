@@ -1,0 +1,1 @@
+<%-- 论坛的替身 --%><%@ Page Inherits="Api" ContentType="application/json" %>
