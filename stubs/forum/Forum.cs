@@ -106,8 +106,9 @@ public class Api : Page
     public int Register(string name, string password, string email, bool isMD5Passwd)
     {
         Require(Named(name) == null, "user name taken");
-        Data.AddUser(Data.Users.Keys.Max() + 1, name, email, isMD5Passwd ? password : Data.Md5(password));
-        return Data.Users.Keys.Max();
+        int uid = Data.Users.Keys.Max() + 1;
+        Data.AddUser(uid, name, email, isMD5Passwd ? password : Data.Md5(password));
+        return uid;
     }
 
     public int GetUserID(string name)
@@ -217,8 +218,9 @@ public class Api : Page
     public int ForumCreate(Forum forum)
     {
         Require(Data.Forums.ContainsKey(forum.ParentId), "unknown fid");
-        Data.Forums[Data.Forums.Keys.Max() + 1] = new GetForumResponse { Name = forum.Name, ParentId = forum.ParentId, Status = 1 };
-        return Data.Forums.Keys.Max();
+        int fid = Data.Forums.Keys.Max() + 1;
+        Data.Forums[fid] = new GetForumResponse { Name = forum.Name, ParentId = forum.ParentId, Status = 1 };
+        return fid;
     }
 
     private string Fields(string separator)

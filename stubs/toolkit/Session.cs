@@ -115,7 +115,8 @@ public class DiscuzSession
         }
         foreach (PropertyInfo arg in args.GetType().GetProperties())
         {
-            fields[arg.Name] = arg.GetValue(args) as string ?? json.Serialize(arg.GetValue(args));
+            object value = arg.GetValue(args);
+            fields[arg.Name] = value as string ?? json.Serialize(value);
         }
         byte[] sig = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(string.Concat(fields.AllKeys.OrderBy(k => k, StringComparer.Ordinal).Select(k => k + "=" + fields[k])) + secret));
         fields["sig"] = BitConverter.ToString(sig).Replace("-", "").ToLower();
