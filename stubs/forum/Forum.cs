@@ -92,8 +92,9 @@ public class Api : Page
         {
             answer = new { error = (ex.InnerException ?? ex).Message };
         }
-        Console.WriteLine("api " + Fields("&") + " => " + json.Serialize(answer));
-        Response.Write(json.Serialize(answer));
+        string text = json.Serialize(answer);
+        Console.WriteLine("api " + Fields("&") + " => " + text);
+        Response.Write(text);
     }
 
     //token 一直有效，也作 session_key
