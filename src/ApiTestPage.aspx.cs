@@ -87,7 +87,7 @@ namespace TestApi
         {
             DiscuzSession session = new DiscuzSession(api, secret, url);
 
-            session.GetSessionFromToken(Request.QueryString["auth_token"].ToString());
+            session.GetSessionFromToken(Request.QueryString["auth_token"]);
 
             session.GetSessionFromToken(Request.QueryString["auth_token"]);
 

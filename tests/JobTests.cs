@@ -62,6 +62,7 @@ public class JobTests
     [Fact]
     public void IndexButton5_Notifies233_ApiTestPageButton4_Counts()
     {
+        Assert.Contains("unknown auth_token", Click("http://localhost:8080/ApiTestPage.aspx", "Button4"));
         string page = SignIn("user233"), before = Click(page, "Button4");
         Click(Index, "Button5");
         Assert.NotEqual(before, Click(page, "Button4"));
