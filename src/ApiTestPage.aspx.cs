@@ -108,7 +108,7 @@ namespace TestApi
             replay.Tid = 1853;
             replay.Fid = 143;
             replay.Message = "api reply";
-            TopicReplyResponse replayresponse = session.TopicsReplay(replay);
+            session.TopicsReplay(replay);
             Print(replay.Tid.ToString(), "回复成功");
         }
 
