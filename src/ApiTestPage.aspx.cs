@@ -104,12 +104,12 @@ namespace TestApi
 
             DiscuzSession session = new DiscuzSession(api, secret, url);
             session.GetSessionFromToken(Request.QueryString["auth_token"]);
-            Reply replay = new Reply();
-            replay.Tid = 1853;
-            replay.Fid = 143;
-            replay.Message = "api reply";
-            session.TopicsReplay(replay);
-            Print(replay.Tid.ToString(), "回复成功");
+            Reply reply = new Reply();
+            reply.Tid = 1853;
+            reply.Fid = 143;
+            reply.Message = "api reply";
+            session.TopicsReplay(reply);
+            Print(reply.Tid.ToString(), "回复成功");
         }
 
 
