@@ -34,9 +34,9 @@ namespace TestApi
             DiscuzSession session = new DiscuzSession(api, secret, url);
             session.GetSessionFromToken(Request.QueryString["auth_token"]);
 
-            string _summary = txtCreateTopic.Text;
+            string message = txtCreateTopic.Text;
 
-            TopicCreateResponse topic = session.CreateTopic("123456", 134, _summary, 0, "aaa,bbb,ccc,中文标签,dd, 很长很长很长的中文哦哦哦哦哦哦");
+            TopicCreateResponse topic = session.CreateTopic("123456", 134, message, 0, "aaa,bbb,ccc,中文标签,dd, 很长很长很长的中文哦哦哦哦哦哦");
 
             Response.Redirect(topic.Url);
         }
