@@ -144,9 +144,9 @@ namespace TestApi
             Print("当前论坛主题数：", forum.Topics.ToString());
 
         }
-        private void Print(string label, string _value)
+        private void Print(string label, string value)
         {
-            Response.Write(label + _value + "<br />");
+            Response.Write(label + value + "<br />");
         }
 
         protected void Button8_Click(object sender, EventArgs e)
